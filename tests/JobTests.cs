@@ -7,7 +7,7 @@ using Xunit;
 
 // One test a job: the scripts wired as a scene would, driven through the stand-in's frame loop.
 // The engine's state is static, so these run one at a time, each from a fresh scene.
-public class JobTests
+public class JobTests : IDisposable
 {
     const float Frame = 1 / 60f;
     readonly string save = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -18,6 +18,8 @@ public class JobTests
         Application.dataPath = save;
         Host.Reset();
     }
+
+    public void Dispose() => Directory.Delete(save, true);
 
     static GameObject Obj(string name, string tag = "Untagged")
     {
