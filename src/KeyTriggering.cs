@@ -29,9 +29,7 @@ public class KeyTriggering : MonoBehaviour
         if (other.transform.tag == "Key")
         {
             SetHaveKeyT();
-            // FindWithTag returns any object tagged Key, which need not be the collider just
-            // touched.
-            Destroy(GameObject.FindWithTag("Key"));
+            Destroy(other.gameObject);
         }
     }
 

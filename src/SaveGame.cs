@@ -39,7 +39,9 @@ public class SaveGame : MonoBehaviour
     {
  
 
-        // Runs on every enable. A missing save file makes ReadAllText throw.
+        // Runs on every enable. Before the first save is written, currentLvl stays 0.
+        if (!File.Exists(Application.dataPath + "/level.json"))
+            return;
         jsonString = File.ReadAllText(Application.dataPath + "/level.json");
 
         Level myLvl = JsonUtility.FromJson<Level>(jsonString);

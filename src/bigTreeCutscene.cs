@@ -23,8 +23,9 @@ public class bigTreeCutscene : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // Control and camera switch for any entering collider. Only a Player collider schedules
-        // their return.
+        // Only a Player collider switches control and camera, and schedules their return.
+        if (other.transform.tag != "Player")
+            return;
         player.GetComponent<Player>().enabled = false;
         maincamera.SetActive(false);
         cameraa.SetActive(true);

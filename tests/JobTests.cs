@@ -42,9 +42,10 @@ public class JobTests : IDisposable
 
     string Saved => File.ReadAllText(save + "/level.json");
 
-    SaveGame Menu(int saved)
+    SaveGame Menu(int? saved)
     {
-        File.WriteAllText(save + "/level.json", "{\"currentLevel\":" + saved + "}");
+        if (saved != null)
+            File.WriteAllText(save + "/level.json", "{\"currentLevel\":" + saved + "}");
         var s = new GameObject("SaveGame").AddComponent<SaveGame>();
         (s.menu, s.pokracuj, s.nastavenia) = (new GameObject("menu"), new GameObject("pokracuj"), new GameObject("nastavenia"));
         (s.playB, s.optionsB, s.exitB, s.naspat, s.pokracujB) = (Btn(), Btn(), Btn(), Btn(), Btn());
@@ -71,6 +72,13 @@ public class JobTests : IDisposable
     {
         Assert.False(Menu(0).pokracuj.activeSelf);
         Assert.True(Menu(4).pokracuj.activeSelf);
+
+        var (output, log) = (Console.Out, new StringWriter());
+        File.Delete(save + "/level.json");
+        Console.SetOut(log);
+        Assert.False(Menu(null).pokracuj.activeSelf);
+        Console.SetOut(output);
+        Assert.Empty(log.ToString());
     }
 
     [Fact]
@@ -368,6 +376,10 @@ public class JobTests : IDisposable
         t.cameraanim = t.cameraa.AddComponent<Animator>();
         Host.Frame(Frame);
         Assert.False(t.cameraa.activeSelf);
+
+        Host.Trigger(Obj("wolf", "wolf"), tree, "OnTriggerEnter");
+        Assert.False(t.cameraa.activeSelf);
+        Assert.True(p.enabled);
 
         Enter(p, tree);
         Assert.True(t.cameraa.activeSelf);
