@@ -130,8 +130,7 @@ public class SaveGame : MonoBehaviour
     {
         level = new Level();
         level.currentLevel = 0;
-        JsonData myLevelJson = JsonMapper.ToJson(level);
-        File.WriteAllText(Application.dataPath + "/level.json", myLevelJson.ToString());
+        File.WriteAllText(Application.dataPath + "/level.json", JsonMapper.ToJson(level));
     }
 
     IEnumerator wait1()
@@ -142,8 +141,7 @@ public class SaveGame : MonoBehaviour
         yield return new WaitForSeconds(4);
         level = new Level();
         level.currentLevel = 3;
-        JsonData myLevelJson = JsonMapper.ToJson(level);
-        File.WriteAllText(Application.dataPath + "/level.json", myLevelJson.ToString());
+        File.WriteAllText(Application.dataPath + "/level.json", JsonMapper.ToJson(level));
 
         LoadingScreenManager.LoadScene(3);
 
@@ -155,8 +153,7 @@ public class SaveGame : MonoBehaviour
         yield return new WaitForSeconds(4);
         level = new Level();
         level.currentLevel = 4;
-        JsonData myLevelJson = JsonMapper.ToJson(level);
-        File.WriteAllText(Application.dataPath + "/level.json", myLevelJson.ToString());
+        File.WriteAllText(Application.dataPath + "/level.json", JsonMapper.ToJson(level));
 
         LoadingScreenManager.LoadScene(4);
 
@@ -167,8 +164,7 @@ public class SaveGame : MonoBehaviour
         yield return new WaitForSeconds(4);
         level = new Level();
         level.currentLevel = 5;
-        JsonData myLevelJson = JsonMapper.ToJson(level);
-        File.WriteAllText(Application.dataPath + "/level.json", myLevelJson.ToString());
+        File.WriteAllText(Application.dataPath + "/level.json", JsonMapper.ToJson(level));
 
         LoadingScreenManager.LoadScene(5);
 
