@@ -1,4 +1,4 @@
-// The start: does the engine's part with the stand-in (stubs/UnityEngine). It lays out each scene that
+// Plays the game, doing the engine's part with the stand-in (stubs/UnityEngine). It lays out each scene that
 // the scripts' scene numbers and tags point at, and plays it from commands read on standard input.
 using System;
 using System.Globalization;

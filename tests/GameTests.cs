@@ -5,14 +5,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job: the scripts wired as a scene would, driven through the stand-in's frame loop.
+// The scripts wired as a scene would, driven through the stand-in's frame loop.
 // The engine's state is static, so these run one at a time, each from a fresh scene.
-public class JobTests : IDisposable
+public class GameTests : IDisposable
 {
     const float Frame = 1 / 60f;
     readonly string save = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
-    public JobTests()
+    public GameTests()
     {
         Directory.CreateDirectory(save);
         Application.dataPath = save;
